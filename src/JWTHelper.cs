@@ -42,7 +42,7 @@ namespace GarreMex.SysaviaClock
         {
             // then hash the header
             var message = base64Header + "." + base64Payload;
-            HMACSHA256 sha = new HMACSHA256(Encoding.UTF8.GetBytes(secretKey));
+            using HMACSHA256 sha = new HMACSHA256(Encoding.UTF8.GetBytes(secretKey));
             var hashedMessage = sha.ComputeHash(Encoding.UTF8.GetBytes(message));
             return Base64UrlEncode(hashedMessage);
         }
